@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class MyUISettingC
+{
+    public static UIFont font;
+
+	public MyUISettingC()
+	{
+	}
+}

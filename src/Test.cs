@@ -1,0 +1,38 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Test : MonoBehaviour
+{
+    private WWW www;
+    private string str = string.Empty;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        www = new WWW("http://192.168.18.156/hmlResources/maps/s10101/s10101.ab");
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (www != null)
+        {
+            if (www.isDone)
+            {
+                AssetBundle ab = www.assetBundle;
+                SceneManager.LoadScene("xinshoucun",LoadSceneMode.Additive);
+                www = null;
+            }
+            else
+            {
+                str = www.bytesDownloaded + ".a";
+            }
+        }
+
+    }
+
+    void OnGUI()
+    {
+        GUI.Label(new Rect(0, 0, 300, 300), str);
+    }
+}

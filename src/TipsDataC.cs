@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TipsDataC
+{
+	public string des;
+	public TipsDataC ()
+	{
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class codeUpdateTest : MonoBehaviour {
+   
+    void Start () {
+        Application.LoadLevel("AutoUpdate");
+    }
+
+    
+}
