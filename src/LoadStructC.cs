@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public delegate void completeDelegateC(LoadParamC lpc);
+public delegate void errorDelegateC(LoadStructC lsc);
+
 public class LoadStructC
 {
 	public string url;

@@ -57,7 +57,7 @@ public class LoadingScreenWindowC : WindowC
         curLen = Mathf.Min(maxLen, curLen);
         curLen = Mathf.Max(5, curLen);
         barSp.setSize(curLen,15);
-        int i = curLen * 100;
+        int i = curLen * 100 / maxLen;
         string str = LanUtilC.formateStr(txt, i.ToString());
         proTxt.text = str;
     }

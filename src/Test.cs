@@ -9,7 +9,7 @@ public class Test : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        www = new WWW("http://192.168.18.156/hmlResources/maps/s10101/s10101.ab");
+        www = new WWW(UrlManagerC.getUrl() + "/maps/s10101/s10101.ab");
     }
 
     // Update is called once per frame

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LilyUtility;
 
 public class UpdatePathDefineC
 {

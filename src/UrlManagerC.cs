@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using LilyUtility;
-using LilyUtility.ClientData;
 
 public class UrlManagerC
 {

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using LilyUtility;
-using LilyUtility.ClientData;
 
 public class WindowManangerC
 {

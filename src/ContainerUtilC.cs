@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ContainerUtilC
+{
+	public static GameObject getConainer(string name)
+	{
+		return GameObject.Find(name);
+	}
+}
