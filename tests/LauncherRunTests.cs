@@ -48,24 +48,10 @@ public class LauncherRunTests
     }
 
     [Fact]
-    public void builtInCopyIsTakenWhenNoneIsNewer()
+    public void builtInCopyIsTakenWhenNoneIsNewerAndAMissingBundleFallsBackToTheWeb()
     {
         using Cdn cdn = new Cdn();
         cdn.serveCode("/hmlResources", 1);
-        GameFolder game = new GameFolder(config(cdn));
-
-        string output = game.run();
-
-        Assert.Contains("type:1", output);
-        Assert.Contains(entered, output);
-        Assert.False(Directory.Exists(game.saveRoot));
-    }
-
-    [Fact]
-    public void missingBuiltInCodeBundleFallsBackToTheWeb()
-    {
-        using Cdn cdn = new Cdn();
-        cdn.serveCode("/hmlResources", 0);
         GameFolder game = new GameFolder(config(cdn));
         File.Delete(game.streaming + "/work.unity3d");
 
@@ -73,7 +59,8 @@ public class LauncherRunTests
 
         Assert.Contains("type:1", output);
         Assert.Contains(entered, output);
-        Assert.True(File.Exists(game.saveRoot + "/work.unity3d"));
+        Assert.Equal(GameFolder.code, File.ReadAllBytes(game.saveRoot + "/work.unity3d"));
+        Assert.Equal("1", File.ReadAllText(game.saveRoot + "/dllVersion.txt"));
         Assert.False(File.Exists(game.saveRoot + "/message_protobuf.unity3d"));
     }
 

@@ -10,7 +10,7 @@ public class UIWidget : MonoBehaviour
     public int width = 100;
     public int height = 100;
     public bool autoResizeBoxCollider;
-    public Color color = Color.white;
+    public Color color;
 
     public void SetDimensions(int w, int h)
     {
@@ -43,7 +43,7 @@ public class UILabel : UIWidget
     public UIFont bitmapFont;
     public Overflow overflowMethod;
     public Effect effectStyle;
-    public Color effectColor = Color.black;
+    public Color effectColor;
 }
 
 public class UITexture : UIWidget
