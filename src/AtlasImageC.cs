@@ -124,8 +124,9 @@ public class AtlasImageC : DisplayObjectC
         mainContent.transform.localScale = Vector3.one*(state?1.1f:1.0f);
     }
 
-    public void setDepth(int d)
+    public override void setDepth(int d)
     {
+        base.setDepth(d);
         _depth = d;
         if (widget != null)
         {

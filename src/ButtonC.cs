@@ -30,8 +30,9 @@ public class ButtonC : DisplayObjectC
         txt.text = str;
     }
 
-    public void setDepth(int d)
+    public override void setDepth(int d)
     {
+        base.setDepth(d);
         aic.setDepth(d);
         txt.depth = d + 1;
     }

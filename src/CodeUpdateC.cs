@@ -77,7 +77,7 @@ public class CodeUpdateC : MonoBehaviour
                     ServerConfigC.channel = temp["channel"] as string;
 
                 if (temp.ContainsKey("market"))
-                    ServerConfigC.market = int.Parse(temp["market"] as string);
+                    ServerConfigC.market = int.Parse(temp["market"].ToString());
 
                 if (temp.ContainsKey("platform"))
                     SDKPlatformC.CUR_PLATFORM = (SDKPlatformCType)System.Enum.Parse(typeof(SDKPlatformCType), temp["platform"] as string, true);
@@ -214,7 +214,7 @@ public class CodeUpdateC : MonoBehaviour
         if (loadDllType != WEB_DLL)
         {
             loadDllType = WEB_DLL;
-            LoadManagerC.getInstance().load(getLoadWorkDllPath(loadDllType), 6, onWorkLoaded, onWorkError);
+            LoadManagerC.getInstance().load(getLoadProtoDllPath(loadDllType), 6, onProtobufLoaded, onProtobufError);
         }else
         {
             showErrTip(907, lsc.www.url, lsc.www.error);

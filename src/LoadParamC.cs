@@ -29,8 +29,8 @@ public class LoadParamC
 		this.ab = lsc.www.assetBundle;
 		if(lsc.type == TEXTURE_TYPE)
 		{
-			www.texture.Compress(false);
 			texture = www.texture;
+			texture.Compress(false);
 		}
 		else if(lsc.type == ATLAS_TYPE)
 		{

@@ -29,8 +29,9 @@ public class SimpleBgC : DisplayObjectC
 		}
 	}
 	
-	public void setDepth(int d)
+	public override void setDepth(int d)
 	{
+		base.setDepth(d);
 		texture.depth = d;
 	}
 	

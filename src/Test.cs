@@ -17,7 +17,12 @@ public class Test : MonoBehaviour
     {
         if (www != null)
         {
-            if (www.isDone)
+            if (www.error != null)
+            {
+                str = www.error;
+                www = null;
+            }
+            else if (www.isDone)
             {
                 AssetBundle ab = www.assetBundle;
                 SceneManager.LoadScene("xinshoucun",LoadSceneMode.Additive);

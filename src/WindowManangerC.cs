@@ -148,7 +148,7 @@ public class WindowManangerC
 			{
 				return 1;
 			}
-			return -1;
+			return a.childIndex < b.childIndex ? -1 : 0;
 		}
 	}
 	

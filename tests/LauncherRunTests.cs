@@ -15,7 +15,7 @@ public class LauncherRunTests
         using Cdn cdn = new Cdn();
         cdn.files["/hmlResources/res_path.txt"] = Encoding.UTF8.GetBytes("9999,other\n1001,r4,2.0\n1001,r3,1.0.0\n1001,r2\n1001,0,1.0.0");
         cdn.serveCode("/r3/hmlResources", 5);
-        GameFolder game = new GameFolder(config(cdn, ", \"channel\": \"ljhg\", \"market\": \"3\", \"platform\": \"android\""));
+        GameFolder game = new GameFolder(config(cdn, ", \"channel\": \"ljhg\", \"market\": 3, \"platform\": \"android\""));
 
         string output = game.run();
 
@@ -61,7 +61,7 @@ public class LauncherRunTests
         Assert.Contains(entered, output);
         Assert.Equal(GameFolder.code, File.ReadAllBytes(game.saveRoot + "/work.unity3d"));
         Assert.Equal("1", File.ReadAllText(game.saveRoot + "/dllVersion.txt"));
-        Assert.False(File.Exists(game.saveRoot + "/message_protobuf.unity3d"));
+        Assert.Equal(GameFolder.code, File.ReadAllBytes(game.saveRoot + "/message_protobuf.unity3d"));
     }
 
     [Fact]

@@ -108,6 +108,7 @@ public class LauncherTests
         Assert.Same(got[LoadParamC.TEXT_TYPE], second);
         Assert.Equal("{\"dll\": 1}\n", second.text);
         Assert.Equal(new[] { 1280, 720 }, new[] { got[LoadParamC.TEXTURE_TYPE].texture.width, got[LoadParamC.TEXTURE_TYPE].texture.height });
+        Assert.Equal(TextureFormat.DXT5, got[LoadParamC.TEXTURE_TYPE].texture.format);
         Assert.NotNull(got[LoadParamC.ATLAS_TYPE].uiatlas);
         Assert.NotNull(got[LoadParamC.FONT_TYPE].font);
         Assert.Equal(File.ReadAllBytes(Engine.root + "/StreamingAssets/sdkConfig.txt"), got[LoadParamC.BYTE_TYPE].bytes);

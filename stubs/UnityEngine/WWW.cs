@@ -103,8 +103,12 @@ namespace UnityEngine
             height = info?.Height ?? 0;
         }
 
-        public void Compress(bool highQuality) { }
+        public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
+
+        public void Compress(bool highQuality) => format = TextureFormat.DXT5;
     }
+
+    public enum TextureFormat { RGBA32, DXT5 }
 
     public class TextAsset : Object
     {
