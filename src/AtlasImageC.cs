@@ -92,7 +92,7 @@ public class AtlasImageC : DisplayObjectC
         this.atlas = atlas;
         this.spiteName = spiteName;
         _url = UrlManagerC.getModelPath("/uiatlas/" + UrlManagerC.fixFileSuffix(atlas));
-        LoadManagerC.getInstance().load(_url, 2, onImgLoaded, null);
+        LoadManagerC.getInstance().load(_url, LoadParamC.ATLAS_TYPE, onImgLoaded, null);
     }
 
     void onImgLoaded(LoadParamC lpc)

@@ -115,7 +115,7 @@ public class CodeUpdateC : MonoBehaviour
 
     void Next()
     {
-        LoadManagerC.getInstance().load(UpdatePathDefineC.inlayFont, 3, onFontLoaded, onFontError);
+        LoadManagerC.getInstance().load(UpdatePathDefineC.inlayFont, LoadParamC.FONT_TYPE, onFontLoaded, onFontError);
     }
 
     void onFontError(LoadStructC lsc)
@@ -126,9 +126,9 @@ public class CodeUpdateC : MonoBehaviour
     void onFontLoaded(LoadParamC lpc)
     {
         MyUISettingC.font = lpc.font;
-        WinParamC wc = new WinParamC("LoadingScreenWindowC", 1, LoadingScreenDataC.getData(100, 10, LangDefineC.getValue(910)));
+        WinParamC wc = new WinParamC("LoadingScreenWindowC", WinParamC.ACTION_OPEN, LoadingScreenDataC.getData(100, 10, LangDefineC.getValue(910)));
         WindowManangerC.getInstance().onWinShowHide(wc);
-        LoadManagerC.getInstance().load(UpdatePathDefineC.webVersionFile, 5, onWebVersionLoaded, onWebVersionError);
+        LoadManagerC.getInstance().load(UpdatePathDefineC.webVersionFile, LoadParamC.TEXT_TYPE, onWebVersionLoaded, onWebVersionError);
     }
 
     void onWebVersionError(LoadStructC lsc)
@@ -140,23 +140,23 @@ public class CodeUpdateC : MonoBehaviour
     {
         Dictionary<string, object> temp = JsonC.Deserialize(lpc.text) as Dictionary<string, object>;
         webDllVersion = long.Parse(temp["dll"].ToString());
-        WinParamC wc = new WinParamC("LoadingScreenWindowC", 1, LoadingScreenDataC.getData(100, 20, LangDefineC.getValue(911)));
+        WinParamC wc = new WinParamC("LoadingScreenWindowC", WinParamC.ACTION_OPEN, LoadingScreenDataC.getData(100, 20, LangDefineC.getValue(911)));
         WindowManangerC.getInstance().onWinShowHide(wc);
-        LoadManagerC.getInstance().load(UpdatePathDefineC.localVersionFile, 5, onLocalVersionLoaded, onLocalVersionError);
+        LoadManagerC.getInstance().load(UpdatePathDefineC.localVersionFile, LoadParamC.TEXT_TYPE, onLocalVersionLoaded, onLocalVersionError);
     }
 
     void onLocalVersionLoaded(LoadParamC lpc)
     {
         localDllVersion = long.Parse(lpc.text);
-        WinParamC wc = new WinParamC("LoadingScreenWindowC", 1, LoadingScreenDataC.getData(100, 30, LangDefineC.getValue(912)));
+        WinParamC wc = new WinParamC("LoadingScreenWindowC", WinParamC.ACTION_OPEN, LoadingScreenDataC.getData(100, 30, LangDefineC.getValue(912)));
         WindowManangerC.getInstance().onWinShowHide(wc);
-        LoadManagerC.getInstance().load(UpdatePathDefineC.inlayVersionFile, 5, onInlayVersionLoaded, onInlayVersionError);
+        LoadManagerC.getInstance().load(UpdatePathDefineC.inlayVersionFile, LoadParamC.TEXT_TYPE, onInlayVersionLoaded, onInlayVersionError);
     }
 
     void onLocalVersionError(LoadStructC lsc)
     {
         localDllVersion = 0L;
-        LoadManagerC.getInstance().load(UpdatePathDefineC.inlayVersionFile, 5, onInlayVersionLoaded, onInlayVersionError);
+        LoadManagerC.getInstance().load(UpdatePathDefineC.inlayVersionFile, LoadParamC.TEXT_TYPE, onInlayVersionLoaded, onInlayVersionError);
     }
 
     void onInlayVersionError(LoadStructC lsc)
@@ -178,11 +178,11 @@ public class CodeUpdateC : MonoBehaviour
         {
             loadDllType = INLAY_DLL;
         }
-        WinParamC wc = new WinParamC("LoadingScreenWindowC", 1, LoadingScreenDataC.getData(100, 40, LangDefineC.getValue(913)));
+        WinParamC wc = new WinParamC("LoadingScreenWindowC", WinParamC.ACTION_OPEN, LoadingScreenDataC.getData(100, 40, LangDefineC.getValue(913)));
         WindowManangerC.getInstance().onWinShowHide(wc);
         Debug.Log("type:" + loadDllType);
         
-        LoadManagerC.getInstance().load(getLoadProtoDllPath(loadDllType), 6, onProtobufLoaded, onProtobufError);
+        LoadManagerC.getInstance().load(getLoadProtoDllPath(loadDllType), LoadParamC.DLL_TYPE, onProtobufLoaded, onProtobufError);
     }
 
     void onProtobufError(LoadStructC lsc)
@@ -190,7 +190,7 @@ public class CodeUpdateC : MonoBehaviour
         if (loadDllType != WEB_DLL)
         {
             loadDllType = WEB_DLL;
-            LoadManagerC.getInstance().load(getLoadProtoDllPath(loadDllType), 6, onProtobufLoaded, onProtobufError);
+            LoadManagerC.getInstance().load(getLoadProtoDllPath(loadDllType), LoadParamC.DLL_TYPE, onProtobufLoaded, onProtobufError);
         }else
         {
             showErrTip(906, lsc.www.url, lsc.www.error);
@@ -204,9 +204,9 @@ public class CodeUpdateC : MonoBehaviour
         {
             writeToLocal(UpdatePathDefineC.localSaveProtoFile, lpc.www.bytes);
         }
-        WinParamC wc = new WinParamC("LoadingScreenWindowC", 1, LoadingScreenDataC.getData(100, 70, LangDefineC.getValue(914)));
+        WinParamC wc = new WinParamC("LoadingScreenWindowC", WinParamC.ACTION_OPEN, LoadingScreenDataC.getData(100, 70, LangDefineC.getValue(914)));
         WindowManangerC.getInstance().onWinShowHide(wc);
-        LoadManagerC.getInstance().load(getLoadWorkDllPath(loadDllType), 6, onWorkLoaded, onWorkError);
+        LoadManagerC.getInstance().load(getLoadWorkDllPath(loadDllType), LoadParamC.DLL_TYPE, onWorkLoaded, onWorkError);
     }
 
     void onWorkError(LoadStructC lsc)
@@ -214,7 +214,7 @@ public class CodeUpdateC : MonoBehaviour
         if (loadDllType != WEB_DLL)
         {
             loadDllType = WEB_DLL;
-            LoadManagerC.getInstance().load(getLoadProtoDllPath(loadDllType), 6, onProtobufLoaded, onProtobufError);
+            LoadManagerC.getInstance().load(getLoadProtoDllPath(loadDllType), LoadParamC.DLL_TYPE, onProtobufLoaded, onProtobufError);
         }else
         {
             showErrTip(907, lsc.www.url, lsc.www.error);
@@ -230,7 +230,7 @@ public class CodeUpdateC : MonoBehaviour
             string s = webDllVersion.ToString("0");
             writeToLocal(UpdatePathDefineC.localSaveVersionFile, Encoding.UTF8.GetBytes(s));
         }
-        WinParamC wc = new WinParamC("LoadingScreenWindowC", 1, LoadingScreenDataC.getData(100, 100, LangDefineC.getValue(915)));
+        WinParamC wc = new WinParamC("LoadingScreenWindowC", WinParamC.ACTION_OPEN, LoadingScreenDataC.getData(100, 100, LangDefineC.getValue(915)));
         WindowManangerC.getInstance().onWinShowHide(wc);
         enterGame(workAssembly);
     }
@@ -241,9 +241,9 @@ public class CodeUpdateC : MonoBehaviour
         this.gameObject.AddComponent(type);
         isWwwLoaded = true;
         LoadManagerC.getInstance().disposeAll();
-        WinParamC wc = new WinParamC("TipsWindowC", 2, null);
+        WinParamC wc = new WinParamC("TipsWindowC", WinParamC.ACTION_CLOSE, null);
         WindowManangerC.getInstance().onWinShowHide(wc);
-        wc = new WinParamC("LoadingScreenWindowC", 2, null);
+        wc = new WinParamC("LoadingScreenWindowC", WinParamC.ACTION_CLOSE, null);
         WindowManangerC.getInstance().onWinShowHide(wc);
     }
 
@@ -251,7 +251,7 @@ public class CodeUpdateC : MonoBehaviour
     {
         TipsDataC tdc = new TipsDataC();
         tdc.des = LanUtilC.StringProfile(LangDefineC.getValue(val), "\n", urlStr, "\n", errStr);
-        WinParamC wc = new WinParamC("TipsWindowC", 1, tdc);
+        WinParamC wc = new WinParamC("TipsWindowC", WinParamC.ACTION_OPEN, tdc);
         WindowManangerC.getInstance().onWinShowHide(wc);
     }
 
