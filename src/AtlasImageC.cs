@@ -11,7 +11,6 @@ public class AtlasImageC : DisplayObjectC
     private string _url;
     private string atlas;
     private string spiteName;
-    private int _depth;//用于设置加载图片的深度
 
     public AtlasImageC(GameObject go)
         : base(go)
@@ -127,7 +126,6 @@ public class AtlasImageC : DisplayObjectC
     public override void setDepth(int d)
     {
         base.setDepth(d);
-        _depth = d;
         if (widget != null)
         {
             widget.depth = d;

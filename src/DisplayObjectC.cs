@@ -4,7 +4,7 @@ public class DisplayObjectC
 {
     protected GameObject content;
     protected GameObject _parent;
-    protected int f;
+    protected int _depth;
     protected float _posX;
     protected float _posY;
     protected float _posZ;
@@ -90,12 +90,12 @@ public class DisplayObjectC
 
     public virtual void setDepth(int value)
     {
-        f = value;
+        _depth = value;
     }
 
     public virtual int depth
     {
-        get { return f; }
+        get { return _depth; }
         set { setDepth(value); }
     }
 }
