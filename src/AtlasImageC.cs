@@ -114,8 +114,7 @@ public class AtlasImageC : DisplayObjectC
     {
         if(state)
         {
-            int i = 0;
-            for (i=0;i<list.Count;i++)
+            for (int i=0;i<list.Count;i++)
             {
                 list[i](go);
             }

@@ -199,7 +199,7 @@ public class CodeUpdateC : MonoBehaviour
 
     void onProtobufLoaded(LoadParamC lpc)
     {
-        Assembly protoAssembly = Assembly.Load(lpc.bytes);
+        Assembly.Load(lpc.bytes);
         if (loadDllType == WEB_DLL)
         {
             writeToLocal(UpdatePathDefineC.localSaveProtoFile, lpc.www.bytes);

@@ -45,9 +45,7 @@ public class UrlManagerC
 	
 	public static string getModelPath(string p)
 	{
-		string s = resName+p;
-		s = GetInlayFilePath(s);
-		return s;
+		return GetInlayFilePath(resName+p);
 	}
 	
 	
@@ -118,8 +116,7 @@ public class UrlManagerC
 
 	private static string getLocalResourcePath()
 	{
-		string filePath = "";
-		filePath = Application.dataPath.Substring(0,Application.dataPath.LastIndexOf("/"));
+		string filePath = Application.dataPath.Substring(0,Application.dataPath.LastIndexOf("/"));
 		filePath = LanUtilC.StringProfile(filePath.Substring(0,filePath.LastIndexOf("/")),FIX_RESOURCE);
 		return filePath;
 	}

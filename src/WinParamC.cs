@@ -27,10 +27,6 @@ public class WinParamC
 	
 	public static WinParamC getWinParam(string type,int action = WinParamC.ACTION_AUTO, object data = null)
 	{
-		return new WinParamC(type, WinParamC.ACTION_AUTO, null){
-				type = type,
-				action = action,
-				data = data
-			};
+		return new WinParamC(type, action, data);
 	}
 }

@@ -27,9 +27,9 @@ public class WindowC:MonoBehaviour
 	protected virtual void buildShowItem()
 	{
 		isStart = true;
-		content = base.gameObject;
-		base.gameObject.transform.localScale = new Vector3(1,1,1);
-		base.gameObject.transform.localPosition = Vector3.zero;
+		content = gameObject;
+		gameObject.transform.localScale = new Vector3(1,1,1);
+		gameObject.transform.localPosition = Vector3.zero;
 		
 		contentPanel = content.AddComponent<UIPanel>();	
 		
@@ -67,7 +67,7 @@ public class WindowC:MonoBehaviour
 	
 	public void dispose()
 	{
-		MonoBehaviour.Destroy(base.gameObject);
+		MonoBehaviour.Destroy(gameObject);
 	}
 	
 	public void updateWindowDepth(int depth)
@@ -78,7 +78,7 @@ public class WindowC:MonoBehaviour
 			contentPanel.depth = _depth;
 			contentPanel.startingRenderQueue = _depth;
 			contentPanel.renderQueue = UIPanel.RenderQueue.StartAt;
-			UIPanel[] pl = base.gameObject.GetComponentsInChildren<UIPanel>();
+			UIPanel[] pl = gameObject.GetComponentsInChildren<UIPanel>();
 			for(int i = 0;i < pl.Length;i++)
 			{
 				if(pl[i] != contentPanel)

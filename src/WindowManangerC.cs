@@ -163,7 +163,6 @@ public class WindowManangerC
 			return;
 		}
 
-		float r1 = DEFAULT_WIDTH*1.0f/DEFAULT_HEIGHT;
 		float r2 = Screen.width*1.0f/Screen.height;
 		float scale = 0;
 		
