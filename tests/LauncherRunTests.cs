@@ -2,7 +2,7 @@ using System.IO;
 using System.Text;
 using Xunit;
 
-/** J1-J4: whole launcher runs, each in a player process of its own. */
+/** Whole launcher runs, each in a player process of its own. */
 public class LauncherRunTests
 {
     const string entered = "GameEnter: the game is entered";

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/** J5-J13: the launcher's parts in this process, joined as CodeUpdateC joins them. */
+/** The launcher's parts in this process, joined as CodeUpdateC joins them. */
 public class LauncherTests
 {
     static GameObject container() => ContainerUtilC.getConainer("uiContainer");
